@@ -1,0 +1,715 @@
+using System;
+using ZalviVo;
+using ZalviVo.StaticMeter;
+
+namespace MileNia
+{
+    /// <summary>
+    /// TDS-530モードのエミュレート
+    /// </summary>
+    public class EmulatTds530 : EmulatBase
+    {
+        /// <summary>
+        /// 生成
+        /// </summary>
+        /// <param name="param">エミュレータパラメータ</param>
+        public EmulatTds530(MeterParam param): base(param)
+        {
+        }
+
+        /// <summary>
+        /// 文字列表現を返す
+        /// </summary>
+        /// <returns>文字列表現</returns>
+        public override string ToString()
+        {
+            return "TDS-530";
+        }
+
+        /// <summary>
+        /// システムパラメータ有効・無効状態取得
+        /// </summary>
+        /// <param name="group">グループ名('A'～'D')</param>
+        /// <param name="num">パラメータ番号(1～8)</param>
+        /// <returns>true=有効 false=無効</returns>
+        public override bool IsSupportSE(char group, Int32 num)
+        {
+            // Each array holds one flag per parameter of its group, in parameter order. Arrays
+            // shorter than 8 make the missing trailing numbers unsupported through the length
+            // check below.
+            bool[] valA = { true, true, true, false, true };
+            bool[] valB = { true, true, true, true, false, false, false, true };
+            bool[] valC = { true, false, false, false, false, false, true, true };
+            bool[] valD = { true, false, false, true };
+            bool[] val = null;
+            switch (group) {
+            case 'A':
+                val = valA;
+                break;
+            case 'B':
+                val = valB;
+                break;
+            case 'C':
+                val = valC;
+                break;
+            case 'D':
+                val = valD;
+                break;
+            }
+            // num is 1-based, so num 5 in group 'A' reads valA[4]. A group other than 'A' to 'D'
+            // or a num past the array length returns false. num 0 or below is not caught here and
+            // would index out of range.
+            if (val == null || val.Length < num) return false;
+            return val[num - 1];
+        }
+
+        /// <summary>
+        /// カード式対応の有無を返す
+        /// </summary>
+        /// <returns>カード式対応の有無(true=有効 false=無効)</returns>
+        public override bool IsSupportCF()
+        {
+            return true;
+        }
+        
+        /// <summary>
+        /// SDカード式対応の有無を返す
+        /// </summary>
+        /// <returns>SDカード式対応の有無(true=有効 false=無効)</returns>
+        public override bool IsSupportSD()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// VS コマンドのレスポンス作成
+        /// </summary>
+        /// <returns>VSコマンドのレスポンス</returns>
+        public override string ResponseVS()
+        {
+            string res;
+            res = "TDS-530 Version.\r\n";
+            res += "\r\n";
+            res += "  Main        Ver1.3E     2007/11/07\r\n";
+            res += "  Serial No.  0010001\r\n";
+            res += "  Driver                  2006/07/03\r\n";
+            res += "  FPGA                    2006/07/11\r\n";
+            res += "  USB                     2006/09/11\r\n";
+            res += "  OS                      2006/05/20\r\n";
+            res += "\r\n";
+            res += "END       \r\n";
+            return res;
+        }
+
+        /// <summary>
+        /// LS16 コマンドのレスポンス作成
+        /// </summary>
+        /// <returns>LS16コマンドのレスポンス</returns>
+        public override string ResponseLS16()
+        {
+            string res = string.Empty;
+
+            // Each line shows one system parameter. Blank lines stand for numbers that IsSupportSE
+            // reports as unsupported, so they are still printed to keep all 8 slots of each group.
+            res += string.Format("A-1 INITIAL       {0}\r\n", m_param.SEA[0] == 0 ? "DIS " : "ENA ");
+            res += string.Format("A-2 LONG CABLE    {0}\r\n", m_param.SEA[1] == 0 ? "NOR " : "LONG");
+            res += string.Format("A-3 A/D SPEED     {0}\r\n", m_param.SEA[2] == 0 ? "60ms" : "80ms");
+            res += string.Format("A-4                   \r\n");
+            res += string.Format("A-5 SYNC Hz       {0}\r\n", m_param.SEA[4] == 0 ? "60Hz" : "50Hz");
+            res += string.Format("A-6                   \r\n");
+            res += string.Format("A-7                   \r\n");
+            res += string.Format("A-8                   \r\n");
+            res += string.Format("B-1 POWER-ON PRT  {0}\r\n", m_param.SEB[0] == 0 ? "OFF " : "ON  ");
+            res += string.Format("B-2 TIME PRINT    {0}\r\n", m_param.SEB[1] == 0 ? "OFF " : "ON  ");
+            res += string.Format("B-3 START COMMENT {0}\r\n", m_param.SEB[2] == 0 ? "OFF " : "ON  ");
+            res += string.Format("B-4 FILE NAME PRT {0}\r\n", m_param.SEB[3] == 0 ? "OFF " : "ON  ");
+            res += string.Format("B-5                   \r\n");
+            res += string.Format("B-6                   \r\n");
+            res += string.Format("B-7                   \r\n");
+            res += string.Format("B-8 FEED LINE     {0}\r\n", m_param.SEB[7] == 0 ? "1   " : "7   ");
+            res += string.Format("C-1 I/F HEADER    {0}\r\n", m_param.SEC[0] == 0 ? "OFF " : "ON  ");
+            res += string.Format("C-2                   \r\n");
+            res += string.Format("C-3                   \r\n");
+            res += string.Format("C-4                   \r\n");
+            res += string.Format("C-5                   \r\n");
+            res += string.Format("C-6                   \r\n");
+            res += string.Format("C-7 MANUAL DATA   {0}\r\n", m_param.SEC[6] == 0 ? "OFF " : "ON  ");
+            // C-8 is the same SEC[7] that picks the output format in every response below.
+            res += string.Format("C-8 I/F FORMAT    {0}\r\n", m_param.SEC[7] == 0 ? "303 " : m_param.SEC[7] == 1 ? "530 " : "CSV ");
+            res += string.Format("D-1 COMET         {0}\r\n", m_param.SED[0] == 0 ? "NONE" : m_param.SED[0] == 1 ? "A   " : "B   ");
+            res += string.Format("D-2                   \r\n");
+            res += string.Format("D-3                   \r\n");
+            // Values above 2 print "ERR ", while C-8 above maps every value other than 0 and 1 to
+            // "CSV ".
+            res += string.Format("D-4 FILE FORMAT    {0}\r\n", m_param.SED[3] == 0 ? "303 " : m_param.SED[3] == 1 ? "530 " : m_param.SED[3] == 2 ? "CSV " : "ERR ");
+            res += string.Format("D-5                   \r\n");
+            res += string.Format("D-6                   \r\n");
+            res += string.Format("D-7                   \r\n");
+            res += string.Format("D-8                   \r\n");
+
+            // Every list response ends with CommentEnd, which is added after all rows.
+            res += CommentEnd;
+
+            return res;
+        }
+
+        /// <summary>
+        /// CK0 コマンドのレスポンス作成
+        /// </summary>
+        /// <returns>CK0コマンドのレスポンス</returns>
+        public override string ResponseCK0()
+        {
+            string res = string.Empty;
+
+            string val;
+            // SEC[7] picks the output format: 0 and 1 separate records with CRLF, 2 (CSV)
+            // separates them with commas. The same rule is repeated in every response below.
+            if (m_param.SEC[7] < 2)
+                val = "\r\n";
+            else
+                val = ",";
+
+            // With SEB[1] set to 1 a timestamp is written first, followed by the same separator as
+            // the data records.
+            if (m_param.SEB[1] == 1) {
+                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + val;
+            }
+
+            string athCh;
+            bool isDC = false;
+            // The counter advances only when isDC is false after the row, so a DC channel in 530
+            // format is emitted twice, once as ":0" and once as ":1", before moving on. In 303 and
+            // CSV format isDC never flips, so each channel gives one row.
+            for (int ch = m_param.FCH; ch <= m_param.LCH; ) {
+                athCh = string.Empty;
+                // Only formats 0 and 1 carry a channel label; in CSV the record is the value
+                // alone. SEC[0] adds a one-letter header before the three-digit channel number.
+                if (m_param.SEC[7] <= 1) {
+                    if (m_param.SEC[0] != 0) {
+                        athCh += "Z";
+                    }
+
+                    athCh += string.Format("{0:D3}", ch);
+                    // Format 1 adds a two-character suffix after the number: ":0" or ":1" for DC
+                    // channels, two spaces for all others, so labels keep the same width.
+                    if (m_param.SEC[7] == 1) {
+                        if (m_param.MainChs[ch].SensorTypeS ==  SensorTypeControl.DCV || m_param.MainChs[ch].SensorTypeS ==  SensorTypeControl.DCA || m_param.MainChs[ch].SensorTypeS ==  SensorTypeControl.DCVA) {
+                            athCh += isDC ? ":1" : ":0";
+                            isDC = !isDC;
+                        }
+                        else {
+                            athCh += "  ";
+                        }
+                    }
+                }
+
+                res += athCh + "+0000160" + val;
+
+                // After a DC channel's ":0" row isDC is true and ch stays put; after its ":1" row
+                // isDC is false again and ch moves on. Example: FCH=1, LCH=2 with channel 1 DCV
+                // gives rows 001:0, 001:1, 002.
+                if (!isDC) ch++;
+            }
+
+            res += CommentEnd;
+
+            return res;
+        }
+        
+        /// <summary>
+        /// CK1 コマンドのレスポンス作成
+        /// </summary>
+        /// <returns>CK1コマンドのレスポンス</returns>
+        public override string ResponseCK1()
+        {
+            string res = string.Empty;
+
+            string val;
+            if (m_param.SEC[7] < 2)
+                val = "\r\n";
+            else
+                val = ",";
+
+            if (m_param.SEB[1] == 1) {
+                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + val;
+            }
+
+            string athCh;
+            bool isDC = false;
+            for (int ch = m_param.FCH; ch <= m_param.LCH; ) {
+                athCh = string.Empty;
+                if (m_param.SEC[7] <= 1) {
+                    if (m_param.SEC[0] != 0) {
+                        athCh += "S";
+                    }
+
+                    athCh += string.Format("{0:D3}", ch);
+                    if (m_param.SEC[7] == 1) {
+                        if (m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCV || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCA || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCVA) {
+                            athCh += isDC ? ":1" : ":0";
+                            isDC = !isDC;
+                        }
+                        else {
+                            athCh += "  ";
+                        }
+                    }
+                }
+
+                res += athCh + "+0000000" + val;
+
+                if (!isDC) ch++;
+            }
+
+            res += CommentEnd;
+
+            return res;
+        }
+        
+        /// <summary>
+        /// CK2 コマンドのレスポンス作成
+        /// </summary>
+        /// <returns>CK2コマンドのレスポンス</returns>
+        public override string ResponseCK2()
+        {
+            string res = string.Empty;
+
+            string val;
+            if (m_param.SEC[7] < 2)
+                val = "\r\n";
+            else
+                val = ",";
+
+            if (m_param.SEB[1] == 1) {
+                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + val;
+            }
+
+            string athExCh;
+            // Rows here are per group of ten channels: FCH=5, LCH=23 gives groups 0, 1 and 2,
+            // printed in formats 0 and 1 as "00X", "01X", "02X".
+            for (int exCh = m_param.FCH / 10; exCh <= m_param.LCH / 10; exCh++) {
+                athExCh = string.Empty;
+                if (m_param.SEC[7] <= 1) {
+                    athExCh += string.Format("{0:D2}X", exCh);
+                }
+
+                res += athExCh + "      OK" + val;
+            }
+
+            res += CommentEnd;
+
+            return res;
+        }
+        
+        /// <summary>
+        /// CK6 コマンドのレスポンス作成
+        /// </summary>
+        /// <returns>CK6コマンドのレスポンス</returns>
+        public override string ResponseCK6()
+        {
+            string res = string.Empty;
+
+            string val;
+            if (m_param.SEC[7] < 2)
+                val = "\r\n";
+            else
+                val = ",";
+
+            if (m_param.SEB[1] == 1) {
+                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + val;
+            }
+
+            string athMathCh;
+            for (int ch = m_param.FCH; ch <= m_param.LCH; ch++) {
+                // Only the listed voltage, K and DC types produce a row; other channels in the
+                // range are skipped.
+                if (m_param.MainChs[ch].SensorTypeS == SensorTypeControl.V10mV || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.V20mV || 
+                    m_param.MainChs[ch].SensorTypeS == SensorTypeControl.V50mV || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.V100mV || 
+                    m_param.MainChs[ch].SensorTypeS == SensorTypeControl.V200mV || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.V500mV || 
+                    m_param.MainChs[ch].SensorTypeS == SensorTypeControl.V1V || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.K || 
+                    m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCV || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCA || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCVA) {
+
+                    athMathCh = string.Empty;
+                    if (m_param.SEC[7] <= 1) {
+                        if (m_param.SEC[0] != 0) {
+                            athMathCh += "B";
+                        }
+
+                        athMathCh += string.Format("{0:D3}", ch);
+                        // Unlike CK0, a DC channel gives just one row here, always labelled ":1".
+                        // In format 0 the continue drops the DC row completely; in CSV this branch
+                        // is not reached, so DC rows are still emitted.
+                        if (m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCV || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCA || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCVA) {
+                            if (m_param.SEC[7] == 1) {
+                                athMathCh += ":1";
+                            }
+                            else {
+                                continue;
+                            }
+                        }
+                        else {
+                            athMathCh += "  ";
+                        }
+                    }
+
+                    res += athMathCh + "     OK " + val;
+                }
+            }
+            res += CommentEnd;
+
+            return res;
+        }
+        
+        /// <summary>
+        /// CK14 コマンドのレスポンス作成
+        /// </summary>
+        /// <returns>CK14コマンドのレスポンス</returns>
+        public override string ResponseCK14()
+        {
+            string res = string.Empty;
+
+            string val;
+            if (m_param.SEC[7] < 2)
+                val = "\r\n";
+            else
+                val = ",";
+
+            if (m_param.SEB[1] == 1) {
+                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + val;
+            }
+
+            string athPulCh;
+            for (int ch = m_param.FCH; ch <= m_param.LCH; ch++) {
+                // Only logic and pulse-type channels are listed. Formats 0 and 1 start with the
+                // channel number, while CSV gives only the fixed field text.
+                if (m_param.MainChs[ch].SensorTypeS == SensorTypeControl.LOGIC || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.P2CM || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.P20CM ||
+                    m_param.MainChs[ch].SensorTypeS == SensorTypeControl.P100CM || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.P200CM) {
+
+                    if (m_param.SEC[7] == 0) {
+                        athPulCh = string.Format("{0:D3} +0000100 U00 +0003000", ch);
+                    }
+                    else if (m_param.SEC[7] == 1) {
+                        athPulCh = string.Format("{0:D3}   CAP +0000100 UNIT 00 RO +0003000", ch);
+                    }
+                    else {
+                        athPulCh = "CAP +0000100 UNIT 00 RO +0003000";
+                    }
+
+                    res += athPulCh + val;
+                }
+            }
+            res += CommentEnd;
+
+            return res;
+        }
+        
+        /// <summary>
+        /// CK20 コマンドのレスポンス作成
+        /// </summary>
+        /// <returns>CK20コマンドのレスポンス</returns>
+        public override string ResponseCK20()
+        {
+            string res = string.Empty;
+
+            string val;
+            if (m_param.SEC[7] < 2)
+                val = "\r\n";
+            else
+                val = ",";
+
+            if (m_param.SEB[1] == 1) {
+                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + val;
+            }
+            
+            string athAbsCh;
+            for (int ch = m_param.FCH; ch <= m_param.LCH; ch++) {
+                if (m_param.MainChs[ch].SensorTypeS == SensorTypeControl.ABSV) {
+
+                    if (m_param.SEC[7] == 0) {
+                        athAbsCh = string.Format("{0:D3} ", ch);
+                    }
+                    else if (m_param.SEC[7] == 1) {
+                        athAbsCh = string.Format(" {0:D3}   ", ch);
+                    }
+                    else {
+                        athAbsCh = string.Empty;
+                    }
+
+                    // A valid RenreniaNetID is printed as seven zero-padded digits; otherwise seven
+                    // asterisks fill the same width.
+                    if (Function.IsValid(m_param.MainChs[ch].RenreniaNetID)) {
+                        athAbsCh += m_param.MainChs[ch].RenreniaNetID.ToString("D7");
+                    }
+                    else {
+                        athAbsCh += "*******";
+                    }
+
+                    res += athAbsCh + val;
+                }
+            }
+            res += CommentEnd;
+
+            return res;
+        }
+
+        /// <summary>
+        /// CK21 コマンドのレスポンス作成
+        /// </summary>
+        /// <returns>CK21コマンドのレスポンス</returns>
+        public override string ResponseCK21()
+        {
+            string res = string.Empty;
+
+            string val;
+            if (m_param.SEC[7] < 2)
+                val = "\r\n";
+            else
+                val = ",";
+
+            if (m_param.SEB[1] == 1) {
+                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + val;
+            }
+
+            string athAbsCh;
+            for (int ch = m_param.FCH; ch <= m_param.LCH; ch++) {
+                if (m_param.MainChs[ch].SensorTypeS == SensorTypeControl.ABSV) {
+
+                    if (m_param.SEC[7] == 0) {
+                        athAbsCh = string.Format("{0:D3} +0000100 U00 +0003000", ch);
+                    }
+                    else if (m_param.SEC[7] == 1) {
+                        athAbsCh = string.Format(" {0:D3}   CAP +0000100 UNIT 00 RO +0003000", ch);
+                    }
+                    else {
+                        athAbsCh = "CAP +0000100 UNIT 00 RO +0003000";
+                    }
+
+                    res += athAbsCh + val;
+                }
+            }
+            res += CommentEnd;
+
+            return res;
+        }
+        
+        /// <summary>
+        /// CK23 コマンドのレスポンス作成
+        /// </summary>
+        /// <returns>CK23コマンドのレスポンス</returns>
+        public override string ResponseCK23()
+        {
+            string res = string.Empty;
+
+            string val;
+            if (m_param.SEC[7] < 2)
+                val = "\r\n";
+            else
+                val = ",";
+
+            if (m_param.SEB[1] == 1) {
+                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + val;
+            }
+
+            string athAbsCh;
+            for (int ch = m_param.FCH; ch <= m_param.LCH; ch++) {
+                if (m_param.MainChs[ch].SensorTypeS == SensorTypeControl.ABSV) {
+
+                    if (m_param.SEC[7] == 0) {
+                        athAbsCh = string.Format("{0:D3} ", ch);
+                    }
+                    else if (m_param.SEC[7] == 1) {
+                        athAbsCh = string.Format("K{0:D3}   ", ch);
+                    }
+                    else {
+                        athAbsCh = string.Empty;
+                    }
+
+                    // This prints a fixed value when the channel has a valid RenreniaNetID and eight
+                    // asterisks when it does not, which matches the width of the signed value.
+                    if (Function.IsValid(m_param.MainChs[ch].RenreniaNetID)) {
+                        athAbsCh += "+0010000";
+                    }
+                    else {
+                        athAbsCh += "********";
+                    }
+
+                    res += athAbsCh + val;
+                }
+            }
+            res += CommentEnd;
+
+            return res;
+        }
+
+        /// <summary>
+        /// MONIT/MQコマンドのレスポンス作成
+        /// </summary>
+        /// <param name="command">コマンド文字列</param>
+        /// <returns>MONIT/MQコマンドのレスポンス</returns>
+        /// <remarks>"MONIT"を使用しない場合は引数は単なる数値となる。</remarks>
+        public override string ResponseMQ(in string command)
+        {
+            // The command may be "MQ" alone, which monitors entry 0, or "MQ" followed by a number.
+            // Anything after the first two characters must parse as an integer, or Int32.Parse
+            // throws.
+            int num = 0;
+            if (command.Length > 2)
+                num = Int32.Parse(command.Substring(2));
+            // An index past the monitor list gives the parameter-over error response rather than a
+            // data row. Negative numbers are not checked here.
+            if (num >= m_param.MonitChs.Length)
+                return ResponseErr(ErrCode.ParamOver);
+            
+            string res = string.Empty;
+
+            if (m_param.SEC[7] <= 1) {
+                int ch = m_param.MonitChs[num].Ch;
+                // For monitoring, the DC sub-row comes from the monitor entry's Sub flag rather
+                // than from toggling, so exactly one row is returned.
+                bool isDc = m_param.MonitChs[num].Sub;
+                if (m_param.SEC[0] != 0) {
+                    // In the header letter, "D" is used when ME is 0 or the channel is D100.
+                    // Otherwise SED[0] picks "M" (0) or "m" (any other value). ResponseST uses the
+                    // same rule.
+                    if (m_param.ME == 0 || m_param.MainChs[ch].MajorType == MajorMode.D100) {
+                        res += "D";
+                    }
+                    else if (m_param.SED[0] == 0) {
+                        res += "M";
+                    }
+                    else {
+                        res += "m";
+                    }
+                }
+
+                res += string.Format("{0:D3}", ch);
+                if (m_param.SEC[7] == 1) {
+                    if (m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCV || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCA || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCVA) {
+                        res += isDc ? ":1" : ":0";
+                    }
+                    else {
+                        res += "  ";
+                    }
+                }
+            }
+            res += MeasString();
+            // Unlike the list responses this always ends in CRLF and has no CommentEnd, even in
+            // CSV format.
+            res += "\r\n";
+
+            return res;
+        }
+
+        /// <summary>
+        /// STコマンドのレスポンス作成
+        /// </summary>
+        /// <param name="command">コマンド文字列</param>
+        /// <returns>STコマンドのレスポンス</returns>
+        public override string ResponseST(in string command)
+        {
+            string res = string.Empty;
+
+            string val;
+            if (m_param.SEC[7] < 2)
+                val = "\r\n";
+            else
+                val = ",";
+
+            if (m_param.SEB[1] == 1) {
+                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + val;
+            }
+            string athCh;
+            bool isDC = false;
+            // The measured string is built once and used for every row, so all channels in one
+            // response carry the same value.
+            string meas = MeasString();
+
+            for (int ch = m_param.FCH; ch <= m_param.LCH; ) {
+                athCh = string.Empty;
+                if (m_param.SEC[7] <= 1) {
+                    if (m_param.SEC[0] != 0) {
+                        if (m_param.ME == 0 || m_param.MainChs[ch].MajorType == MajorMode.D100) {
+                            athCh += "D";
+                        }
+                        else if (m_param.SED[0] == 0) {
+                            athCh += "M";
+                        }
+                        else {
+                            athCh += "m";
+                        }
+                    }
+
+                    athCh += string.Format("{0:D3}", ch);
+                    if (m_param.SEC[7] == 1) {
+                        if (m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCV || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCA || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCVA) {
+                            athCh += isDC ? ":1" : ":0";
+                            isDC = !isDC;
+                        }
+                        else {
+                            athCh += "  ";
+                        }
+                    }
+                }
+
+                res += athCh + meas + val;
+
+                if (!isDC) ch++;
+            }
+
+            res += CommentEnd;
+
+            return res;
+        }
+
+        /// <summary>
+        /// ITコマンドのレスポンス作成
+        /// </summary>
+        /// <param name="command">コマンド文字列</param>
+        /// <returns>ITコマンドのレスポンス</returns>
+        public override string ResponseIT(in string command)
+        {
+            string res = string.Empty;
+
+            string val;
+            if (m_param.SEC[7] < 2)
+                val = "\r\n";
+            else
+                val = ",";
+
+            if (m_param.SEB[1] == 1) {
+                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + val;
+            }
+            
+            string athCh;
+            bool isDC = false;
+            string meas = MeasString();
+
+            for (int ch = m_param.FCH; ch <= m_param.LCH; ) {
+                athCh = string.Empty;
+                if (m_param.SEC[7] <= 1) {
+                    if (m_param.SEC[0] != 0) {
+                        athCh += "I";
+                    }
+
+                    athCh += string.Format("{0:D3}", ch);
+                    if (m_param.SEC[7] == 1) {
+                        if (m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCV || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCA || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCVA) {
+                            athCh += isDC ? ":1" : ":0";
+                            isDC = !isDC;
+                        }
+                        else {
+                            athCh += "  ";
+                        }
+                    }
+                }
+
+                res += athCh + meas + val;
+
+                if (!isDC) ch++;
+            }
+
+            res += CommentEnd;
+
+            return res;
+        }
+    }
+}
