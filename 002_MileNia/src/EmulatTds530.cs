@@ -193,7 +193,7 @@ namespace MileNia
                     // Format 1 adds a two-character suffix after the number: ":0" or ":1" for DC
                     // channels, two spaces for all others, so labels keep the same width.
                     if (m_param.SEC[7] == 1) {
-                        if (m_param.MainChs[ch].SensorTypeS ==  SensorTypeControl.DCV || m_param.MainChs[ch].SensorTypeS ==  SensorTypeControl.DCA || m_param.MainChs[ch].SensorTypeS ==  SensorTypeControl.DCVA) {
+                        if (m_param.MainChs[ch].SensorTypeS ==  StaticSensor.SCINTI_TLTS || m_param.MainChs[ch].SensorTypeS ==  StaticSensor.SCINTI_TLTM || m_param.MainChs[ch].SensorTypeS ==  StaticSensor.SCINTI_TLTL) {
                             athCh += isDC ? ":1" : ":0";
                             isDC = !isDC;
                         }
@@ -206,7 +206,7 @@ namespace MileNia
                 res += athCh + "+0000160" + val;
 
                 // After a DC channel's ":0" row isDC is true and ch stays put; after its ":1" row
-                // isDC is false again and ch moves on. Example: FCH=1, LCH=2 with channel 1 DCV
+                // isDC is false again and ch moves on. Example: FCH=1, LCH=2 with channel 1 SCINTI_TLTS
                 // gives rows 001:0, 001:1, 002.
                 if (!isDC) ch++;
             }
@@ -245,7 +245,7 @@ namespace MileNia
 
                     athCh += string.Format("{0:D3}", ch);
                     if (m_param.SEC[7] == 1) {
-                        if (m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCV || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCA || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCVA) {
+                        if (m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTS || m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTM || m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTL) {
                             athCh += isDC ? ":1" : ":0";
                             isDC = !isDC;
                         }
@@ -322,11 +322,11 @@ namespace MileNia
             for (int ch = m_param.FCH; ch <= m_param.LCH; ch++) {
                 // Only the listed voltage, K and DC types produce a row; other channels in the
                 // range are skipped.
-                if (m_param.MainChs[ch].SensorTypeS == SensorTypeControl.V10mV || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.V20mV || 
-                    m_param.MainChs[ch].SensorTypeS == SensorTypeControl.V50mV || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.V100mV || 
-                    m_param.MainChs[ch].SensorTypeS == SensorTypeControl.V200mV || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.V500mV || 
-                    m_param.MainChs[ch].SensorTypeS == SensorTypeControl.V1V || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.K || 
-                    m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCV || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCA || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCVA) {
+                if (m_param.MainChs[ch].SensorTypeS == StaticSensor.NAIS || m_param.MainChs[ch].SensorTypeS == StaticSensor.NAIB || 
+                    m_param.MainChs[ch].SensorTypeS == StaticSensor.NW || m_param.MainChs[ch].SensorTypeS == StaticSensor.NK || 
+                    m_param.MainChs[ch].SensorTypeS == StaticSensor.NGM || m_param.MainChs[ch].SensorTypeS == StaticSensor.ND || 
+                    m_param.MainChs[ch].SensorTypeS == StaticSensor.NH || m_param.MainChs[ch].SensorTypeS == StaticSensor.NT || 
+                    m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTS || m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTM || m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTL) {
 
                     athMathCh = string.Empty;
                     if (m_param.SEC[7] <= 1) {
@@ -338,7 +338,7 @@ namespace MileNia
                         // Unlike CK0, a DC channel gives just one row here, always labelled ":1".
                         // In format 0 the continue drops the DC row completely; in CSV this branch
                         // is not reached, so DC rows are still emitted.
-                        if (m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCV || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCA || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCVA) {
+                        if (m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTS || m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTM || m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTL) {
                             if (m_param.SEC[7] == 1) {
                                 athMathCh += ":1";
                             }
@@ -381,8 +381,8 @@ namespace MileNia
             for (int ch = m_param.FCH; ch <= m_param.LCH; ch++) {
                 // Only logic and pulse-type channels are listed. Formats 0 and 1 start with the
                 // channel number, while CSV gives only the fixed field text.
-                if (m_param.MainChs[ch].SensorTypeS == SensorTypeControl.LOGIC || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.P2CM || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.P20CM ||
-                    m_param.MainChs[ch].SensorTypeS == SensorTypeControl.P100CM || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.P200CM) {
+                if (m_param.MainChs[ch].SensorTypeS == StaticSensor.ILD || m_param.MainChs[ch].SensorTypeS == StaticSensor.APD || m_param.MainChs[ch].SensorTypeS == StaticSensor.PCF ||
+                    m_param.MainChs[ch].SensorTypeS == StaticSensor.PCS || m_param.MainChs[ch].SensorTypeS == StaticSensor.S0F) {
 
                     if (m_param.SEC[7] == 0) {
                         athPulCh = string.Format("{0:D3} +0000100 U00 +0003000", ch);
@@ -422,7 +422,7 @@ namespace MileNia
             
             string athAbsCh;
             for (int ch = m_param.FCH; ch <= m_param.LCH; ch++) {
-                if (m_param.MainChs[ch].SensorTypeS == SensorTypeControl.ABSV) {
+                if (m_param.MainChs[ch].SensorTypeS == StaticSensor.RENRENIA) {
 
                     if (m_param.SEC[7] == 0) {
                         athAbsCh = string.Format("{0:D3} ", ch);
@@ -471,7 +471,7 @@ namespace MileNia
 
             string athAbsCh;
             for (int ch = m_param.FCH; ch <= m_param.LCH; ch++) {
-                if (m_param.MainChs[ch].SensorTypeS == SensorTypeControl.ABSV) {
+                if (m_param.MainChs[ch].SensorTypeS == StaticSensor.RENRENIA) {
 
                     if (m_param.SEC[7] == 0) {
                         athAbsCh = string.Format("{0:D3} +0000100 U00 +0003000", ch);
@@ -511,7 +511,7 @@ namespace MileNia
 
             string athAbsCh;
             for (int ch = m_param.FCH; ch <= m_param.LCH; ch++) {
-                if (m_param.MainChs[ch].SensorTypeS == SensorTypeControl.ABSV) {
+                if (m_param.MainChs[ch].SensorTypeS == StaticSensor.RENRENIA) {
 
                     if (m_param.SEC[7] == 0) {
                         athAbsCh = string.Format("{0:D3} ", ch);
@@ -567,10 +567,10 @@ namespace MileNia
                 // than from toggling, so exactly one row is returned.
                 bool isDc = m_param.MonitChs[num].Sub;
                 if (m_param.SEC[0] != 0) {
-                    // In the header letter, "D" is used when ME is 0 or the channel is D100.
+                    // In the header letter, "D" is used when ME is 0 or the channel is Count.
                     // Otherwise SED[0] picks "M" (0) or "m" (any other value). ResponseST uses the
                     // same rule.
-                    if (m_param.ME == 0 || m_param.MainChs[ch].MajorType == MajorMode.D100) {
+                    if (m_param.ME == 0 || m_param.MainChs[ch].MajorType == MajorMode.Count) {
                         res += "D";
                     }
                     else if (m_param.SED[0] == 0) {
@@ -583,7 +583,7 @@ namespace MileNia
 
                 res += string.Format("{0:D3}", ch);
                 if (m_param.SEC[7] == 1) {
-                    if (m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCV || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCA || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCVA) {
+                    if (m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTS || m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTM || m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTL) {
                         res += isDc ? ":1" : ":0";
                     }
                     else {
@@ -627,7 +627,7 @@ namespace MileNia
                 athCh = string.Empty;
                 if (m_param.SEC[7] <= 1) {
                     if (m_param.SEC[0] != 0) {
-                        if (m_param.ME == 0 || m_param.MainChs[ch].MajorType == MajorMode.D100) {
+                        if (m_param.ME == 0 || m_param.MainChs[ch].MajorType == MajorMode.Count) {
                             athCh += "D";
                         }
                         else if (m_param.SED[0] == 0) {
@@ -640,7 +640,7 @@ namespace MileNia
 
                     athCh += string.Format("{0:D3}", ch);
                     if (m_param.SEC[7] == 1) {
-                        if (m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCV || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCA || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCVA) {
+                        if (m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTS || m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTM || m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTL) {
                             athCh += isDC ? ":1" : ":0";
                             isDC = !isDC;
                         }
@@ -692,7 +692,7 @@ namespace MileNia
 
                     athCh += string.Format("{0:D3}", ch);
                     if (m_param.SEC[7] == 1) {
-                        if (m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCV || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCA || m_param.MainChs[ch].SensorTypeS == SensorTypeControl.DCVA) {
+                        if (m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTS || m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTM || m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTL) {
                             athCh += isDC ? ":1" : ":0";
                             isDC = !isDC;
                         }

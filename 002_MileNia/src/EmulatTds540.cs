@@ -1,5 +1,6 @@
 using System;
 using ZalviVo;
+using ZalviVo.StaticMeter;
 
 namespace MileNia
 {
@@ -189,7 +190,7 @@ $"{CommentEnd}";
 
             int chNum;
             bool isSub = false;
-            // The index advances only when isSub is false, so a vector channel (VCur, VTemp, VVol)
+            // The index advances only when isSub is false, so a vector channel (SCINTI_TLTS, SCINTI_TLTM, SCINTI_TLTL)
             // is emitted twice: first as ":0", then as ":1" on the same channel number. With
             // FCH=3, LCH=4 and channel 3 a vector type, the output is 003:0, 003:1, 004.
             for (int i = m_param.FCH; i <= m_param.LCH;)
@@ -205,7 +206,7 @@ $"{CommentEnd}";
                     lineHeader += string.Format("{0:D3}", chNum);
                     // MainChs is indexed by channel number, so it must cover every index from FCH
                     // to LCH.
-                    bool isVector = (m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.VCur || m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.VTemp || m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.VVol);
+                    bool isVector = (m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTS || m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTM || m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTL);
                     if (isVector)
                     {
                         lineHeader += isSub ? ":1" : ":0";
@@ -261,7 +262,7 @@ $"{CommentEnd}";
                         lineHeader += "S";
                     }
                     lineHeader += string.Format("{0:D3}", chNum);
-                    bool isVector = (m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.VCur || m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.VTemp || m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.VVol);
+                    bool isVector = (m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTS || m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTM || m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTL);
                     if (isVector)
                     {
                         lineHeader += isSub ? ":1" : ":0";
@@ -331,17 +332,17 @@ $"{CommentEnd}";
             // channels always get ":1" here instead of being paired.
             for (int i = m_param.FCH; i <= m_param.LCH; ++i)
             {
-                bool isMemory = (m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.MAIN_CURRENT ||
-                                    m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.MAIN_TEMP ||
-                                    m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.MAIN_VOLT ||
-                                    m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.MAIN_SAME ||
-                                    m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.MAIN_DEVI ||
-                                    m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.Calc_0_ ||
-                                    m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.Calc_1_ ||
-                                    m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.Calc_2_ ||
-                                    m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.VCur ||
-                                    m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.VTemp ||
-                                    m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.VVol);
+                bool isMemory = (m_param.MainChs[i].SensorTypeS == StaticSensor.NAIS ||
+                                    m_param.MainChs[i].SensorTypeS == StaticSensor.NAIB ||
+                                    m_param.MainChs[i].SensorTypeS == StaticSensor.NW ||
+                                    m_param.MainChs[i].SensorTypeS == StaticSensor.NK ||
+                                    m_param.MainChs[i].SensorTypeS == StaticSensor.NGM ||
+                                    m_param.MainChs[i].SensorTypeS == StaticSensor.ND ||
+                                    m_param.MainChs[i].SensorTypeS == StaticSensor.NH ||
+                                    m_param.MainChs[i].SensorTypeS == StaticSensor.NT ||
+                                    m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTS ||
+                                    m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTM ||
+                                    m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTL);
 
                 if (isMemory)
                 {
@@ -353,7 +354,7 @@ $"{CommentEnd}";
                             lineHeader += "B";
                         }
                         lineHeader += $"{i:D3}";
-                        if (m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.VCur || m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.VTemp || m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.VVol)
+                        if (m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTS || m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTM || m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTL)
                         {
                             lineHeader += ":1";
                         }
@@ -385,11 +386,11 @@ $"{CommentEnd}";
             for (int i = m_param.FCH; i <= m_param.LCH; ++i)
             {
                 bool isTH = (
-                    m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.T_U13 ||
-                    m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.T_N13 ||
-                    m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.H_U13 ||
-                    m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.H_N13 ||
-                    m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.T
+                    m_param.MainChs[i].SensorTypeS == StaticSensor.ILD ||
+                    m_param.MainChs[i].SensorTypeS == StaticSensor.APD ||
+                    m_param.MainChs[i].SensorTypeS == StaticSensor.PCF ||
+                    m_param.MainChs[i].SensorTypeS == StaticSensor.PCS ||
+                    m_param.MainChs[i].SensorTypeS == StaticSensor.S0F
                     );
 
                 if (isTH)
@@ -423,7 +424,7 @@ $"{CommentEnd}";
 
             for (int i = m_param.FCH; i <= m_param.LCH; ++i)
             {
-                bool isRenreniaNet = (m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.RenreniaNet);
+                bool isRenreniaNet = (m_param.MainChs[i].SensorTypeS == StaticSensor.RENRENIA);
                 if (isRenreniaNet)
                 {
                     string lineHeader = string.Empty;
@@ -472,7 +473,7 @@ $"{CommentEnd}";
 
             for (int i = m_param.FCH; i <= m_param.LCH; ++i)
             {
-                bool isRenreniaNet = (m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.RenreniaNet);
+                bool isRenreniaNet = (m_param.MainChs[i].SensorTypeS == StaticSensor.RENRENIA);
                 if (isRenreniaNet)
                 {
                     string lineHeader = string.Empty;
@@ -530,7 +531,7 @@ $"{CommentEnd}";
                     // The header letter depends on the settings: "D" when ME is 0 or the channel
                     // is logical, otherwise "M" or "m" depending on whether D-1 COMET (SED[0]) is
                     // off.
-                    if (m_param.ME == 0 || m_param.MainChs[ch].MajorType == StaticMeter.MajorMode.LOGICAL)
+                    if (m_param.ME == 0 || m_param.MainChs[ch].MajorType == MajorMode.Count)
                     {
                         responseLine += "D";
                     }
@@ -545,7 +546,7 @@ $"{CommentEnd}";
                 }
                 responseLine += $"{ch:D3}";
 
-                bool isVector = (m_param.MainChs[ch].SensorTypeS == (uint)StaticMeter.SensorType.VCur || m_param.MainChs[ch].SensorTypeS == (uint)StaticMeter.SensorType.VTemp || m_param.MainChs[ch].SensorTypeS == (uint)StaticMeter.SensorType.VVol);
+                bool isVector = (m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTS || m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTM || m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTL);
                 if (isVector)
                 {
                     // The sub flag comes from the monitor entry rather than from alternation, so
@@ -594,7 +595,7 @@ $"{CommentEnd}";
                 {
                     if (m_param.SEC[0] != 0)
                     {
-                        if (m_param.ME == 0 || m_param.MainChs[i].MajorType == StaticMeter.MajorMode.LOGICAL)
+                        if (m_param.ME == 0 || m_param.MainChs[i].MajorType == MajorMode.Count)
                         {
                             lineHeader += "D";
                         }
@@ -609,7 +610,7 @@ $"{CommentEnd}";
                     }
 
                     lineHeader += $"{chNum:D3}";
-                    bool isVector = (m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.VCur || m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.VTemp || m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.VVol);
+                    bool isVector = (m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTS || m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTM || m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTL);
                     if (isVector)
                     {
                         lineHeader += isSub ? ":1" : ":0";
@@ -662,7 +663,7 @@ $"{CommentEnd}";
                     }
 
                     lineHeader += $"{chNum:D3}";
-                    bool isVector = (m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.VCur || m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.VTemp || m_param.MainChs[i].SensorTypeS == (uint)StaticMeter.SensorType.VVol);
+                    bool isVector = (m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTS || m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTM || m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTL);
                     if (isVector)
                     {
                         lineHeader += isSub ? ":1" : ":0";

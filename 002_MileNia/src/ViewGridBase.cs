@@ -7,7 +7,6 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using MileNia.Emulate;
 using static ZalviVo.Function;
 
 namespace MileNia {

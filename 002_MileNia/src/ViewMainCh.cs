@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using ZalviVo;
 using ZalviVo.StaticMeter;
+using StaticMeter = ZalviVo.StaticMeter;
 
 namespace MileNia
 {
