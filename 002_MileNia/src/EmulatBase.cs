@@ -1247,11 +1247,11 @@ namespace MileNia {
         /// </summary>
         private static string FilePathInFolder(string directory, string filename) {
             // Both paths go through GetFullPath so ".." segments are resolved before comparing.
-            // The root always ends in a backslash, so a sibling folder whose name starts with the
+            // The root always ends in a directory separator, so a sibling folder whose name starts with the
             // same text (for example "data2" next to "data") fails the prefix test.
             string root = Path.GetFullPath(directory + "\\");
-            if (!root.EndsWith("\\")) {
-                root += "\\";
+            if (!root.EndsWith(Path.DirectorySeparatorChar.ToString())) {
+                root += Path.DirectorySeparatorChar;
             }
             string filepath = Path.GetFullPath(directory + "\\" + filename);
             // A path equal to the root, or one that resolves outside it (for example a filename of
