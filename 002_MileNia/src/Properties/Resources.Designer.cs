@@ -1,0 +1,95 @@
+namespace MileNia.Properties {
+    /// <summary>
+    ///   ローカライズされた文字列などを検索するための、厳密に型指定されたリソース クラスです。
+    /// </summary>
+    // このクラスは StronglyTypedResourceBuilder クラスが ResGen
+    // または Visual Studio のようなツールを使用して自動生成されました。
+    // メンバーを追加または削除するには、.ResX ファイルを編集して、/str オプションと共に
+    // ResGen を実行し直すか、または VS プロジェクトをビルドし直します。
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal class Resources {
+        
+        private static global::System.Resources.ResourceManager resourceMan;
+        
+        private static global::System.Globalization.CultureInfo resourceCulture;
+        
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
+        internal Resources() {
+        }
+        
+        /// <summary>
+        ///   このクラスで使用されているキャッシュされた ResourceManager インスタンスを返します。
+        /// </summary>
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("MileNia.Properties.Resources", typeof(Resources).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+        
+        /// <summary>
+        ///   厳密に型指定されたこのリソース クラスを使用して、すべての検索リソースに対し、
+        ///   現在のスレッドの CurrentUICulture プロパティをオーバーライドします。
+        /// </summary>
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+        
+        /// <summary>
+        ///   ダイレクト に類似しているローカライズされた文字列を検索します。
+        /// </summary>
+        internal static string StrDirect {
+            get {
+                return ResourceManager.GetString("StrDirect", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   メインCH に類似しているローカライズされた文字列を検索します。
+        /// </summary>
+        internal static string StrMainCh {
+            get {
+                return ResourceManager.GetString("StrMainCh", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   センサー に類似しているローカライズされた文字列を検索します。
+        /// </summary>
+        internal static string StrSensor {
+            get {
+                return ResourceManager.GetString("StrSensor", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   シリアル番号 に類似しているローカライズされた文字列を検索します。
+        /// </summary>
+        internal static string StrSerialNo {
+            get {
+                return ResourceManager.GetString("StrSerialNo", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   スイッチボックス に類似しているローカライズされた文字列を検索します。
+        /// </summary>
+        internal static string StrSwitchBox {
+            get {
+                return ResourceManager.GetString("StrSwitchBox", resourceCulture);
+            }
+        }
+    }
+}
