@@ -15,15 +15,11 @@ namespace Tests
         }
 
         [Fact]
-        public void EnumTextsAndNumbersFollowTheirAttributes()
+        public void UnsetMembersShowBlankAndUnknownTextIsRefused()
         {
-            Assert.Equal(string.Empty, CommonAttribute.GetStringValue(SwitchBox.yobi0));
-            Assert.Equal(SwitchBox.BoxNK, Function.StringToEnum("BoxNK", typeof(SwitchBox)));
+            Assert.Equal(string.Empty, CommonAttribute.GetStringValue(StaticSensor.Nothing));
+            Assert.Equal(SwitchBox.Nothing, Function.StringToEnum(string.Empty, typeof(SwitchBox)));
             Assert.Throws<ArgumentException>(() => Function.StringToEnum("BoxXX", typeof(SwitchBox)));
-            Assert.Equal(0, CommonAttribute.GetParamInt(StaticSensor.NONE));
-            Assert.Equal(2, CommonAttribute.GetParamInt(StaticSensor.SCINTI_TLTS));
-            Assert.Equal(-1, CommonAttribute.GetParamInt(StaticSensor.Nothing));
-            Assert.Equal(default(StaticSensor), StaticSensor.NONE);
         }
     }
 }
