@@ -43,7 +43,10 @@ namespace MileNia
 			txtIpAddress.Text				= m_param.IFParam.IpAddress;
 			numPort.Value					= m_param.IFParam.IpPort;
 			txtMeasData.Text				= m_param.MeasData.ToString();
-			cmbResultType.DataSource		= Enum.GetValues(typeof(MeasResultType));
+			foreach (MeasResultType type in Enum.GetValues(typeof(MeasResultType)))
+			{
+				cmbResultType.Items.Add(type);
+			}
 			cmbResultType.SelectedItem		= m_param.ResultType;
 
 			m_viewMainCh			= new ViewMainCh(this);
