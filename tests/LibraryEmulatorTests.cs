@@ -54,6 +54,10 @@ namespace Tests
                 Assert.Equal(0, host.Param.DM);
                 Assert.Equal(0, card(host.Param));
 
+                // A second monitor call with another range sends that range.
+                host.Run(() => { meter.DoMonitor(new[] { 2, 3 }, response); return 0; });
+                Assert.Equal(double.MinValue, response.MainChArray[4]);
+
                 host.Run(() => { meter.DoPreMeasurement(); meter.DoClose(); return 0; });
 
                 Assert.Equal(1, host.Param.DM);

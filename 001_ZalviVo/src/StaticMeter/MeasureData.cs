@@ -663,8 +663,8 @@ namespace ZalviVo.StaticMeter
         public virtual void DoMonitor(int[] chArea, MeasureResponse value)
         {
             // The first monitor call, after a measurement or on a fresh instance, switches the
-            // instrument into monitor mode.
-            if(!m_doMonitor)
+            // instrument into monitor mode; a later call with another range array sends that range.
+            if(!m_doMonitor || this.NowChArea != chArea)
             {
                 DoPreMonitor(chArea);
             }
