@@ -74,6 +74,16 @@ namespace Tests
                 Assert.Equal(MajorMode.DirectMain, ch.MajorType);
                 Assert.Null(view.Value("tsmiSensorS", "NOSUCH"));
                 Assert.Null(view.Value("RenreniaNetID", "abc"));
+
+                // A spreadsheet's copy ends with a line break; it tiles one row, not a row and an empty one.
+                view.Grid.ClearSelection();
+                for (int row = 1; row <= 3; row++)
+                {
+                    view.Grid[columns["RenreniaNetID"], row].Selected = true;
+                }
+                Clipboard.SetText("11\r\n");
+                view.DoPaste();
+                Assert.Equal(new[] { 11, 11, 11 }, host.Param.MainChs.Skip(1).Take(3).Select(c => c.RenreniaNetID));
             }
         }
 

@@ -68,6 +68,7 @@ namespace MileNia
 			}
 
 			m_thrState	= ThreadState.Dispose;
+			m_autoReset.Dispose();
 		}
 
 		#endregion

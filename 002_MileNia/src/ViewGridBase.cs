@@ -118,9 +118,10 @@ namespace MileNia {
 			}
 
 			DataTable pasteTable = new DataTable();
-			// Splitting on '\n' and trimming '\r' accepts both CRLF and LF line endings; a
-			// trailing line break yields a final empty row.
-			string[] cbRows = Clipboard.GetText().Split('\n');
+			// Splitting on '\n' and trimming '\r' accepts both CRLF and LF line endings; the one
+			// '\n' that ends a spreadsheet's copy is dropped first, so it adds no empty row.
+			string cbText = Clipboard.GetText();
+			string[] cbRows = (cbText.EndsWith("\n") ? cbText.Remove(cbText.Length - 1) : cbText).Split('\n');
 			for (int rowIndex = 0; rowIndex < cbRows.Length; rowIndex++) {
 				string[] data = cbRows[rowIndex].Trim('\r').Split('\t');
 
@@ -202,6 +203,7 @@ namespace MileNia {
 				// the formatted string drawn next is not overlaid on it.
 				e.Paint(e.ClipBounds, e.PaintParts & ~DataGridViewPaintParts.ContentForeground);
 				e.Graphics.DrawString(str, e.CellStyle.Font, brush, e.CellBounds, GetStringFormat(e.CellStyle.Alignment));
+				brush.Dispose();
 			}
 		}
 
@@ -234,6 +236,8 @@ namespace MileNia {
 				menu.Items.Add(menuitem);
 			}
 
+			// The menu is built anew for each edit, so it is disposed once closed and its click done.
+			menu.Closed += (s, a) => BeginInvoke(new Action(menu.Dispose));
 			menu.Show(location);
 		}
 
