@@ -43,7 +43,7 @@ namespace MileNia
 		/// Closes the listener and every client connection before any new listen, so there is at
 		/// most one listener.
 		/// </summary>
-		private void ReleaceObj()
+		private void ReleaseObj()
 		{
 			if(m_listener == null)
 			{
@@ -65,7 +65,7 @@ namespace MileNia
 
 		public override void Dispose()
 		{
-			ReleaceObj();
+			ReleaseObj();
 			base.Dispose();
 		}
 
@@ -77,7 +77,7 @@ namespace MileNia
 		{
 			try
 			{
-				ReleaceObj();
+				ReleaseObj();
 
 				m_listener	= new TcpListener(IPAddress.Parse(ipAddress), port);
 				m_listener.Start();

@@ -189,10 +189,10 @@ namespace MileNia
 
 						var buffer	= new byte[128];
 						// 배열 128바이트씩 넣는다.
-						for (long error = 0; error < owner.m_sendSize; error += 128)
+						for (long offset = 0; offset < owner.m_sendSize; offset += 128)
 						{
-							var length	= Math.Min(owner.m_sendSize - error, 128);
-							Array.Copy((byte[])owner.m_sendData, error, buffer, 0, length);
+							var length	= Math.Min(owner.m_sendSize - offset, 128);
+							Array.Copy((byte[])owner.m_sendData, offset, buffer, 0, length);
 							stream.Write(buffer, 0, (int)length);
 						}
 					}
