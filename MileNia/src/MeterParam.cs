@@ -19,23 +19,23 @@ namespace MileNia
 		public InterfaceParam	IFParam	= null;
 		public double			MeasData;           // Sensor 계측값
 		public MeasResultType	ResultType;         // Meas 결과 정보 방식
-		public int[]			SEA     = null;     // Sensor Error Address : Error 전송 베이스 어드레스 
-		public int[]			SEB     = null;     // Number of Words  
-		public int[]			SEC     = null;     // Transmit Register : Error 코드  
-		public int[]			SED     = null;     // Address Contents   
-		public int[]			SEE     = null;     // Mask Contents  
-		public int[]			SEF     = null;     // Time Reference Value  
-		public int				SP;                 // Sensor Pressure 
-		public int				ME;                 // Minimum value of Error 
-		public int				DM;                 // Data 전송 Modulo index 
-		public int				CF;                 // Counter Function 
-		public int				SD;                 // Sequencer Delay
-		public int				MN;                 // Measurement Number 
-		public int				PS;                 // Pin Sequence : spi 각각의 핀 번호
+		public int[]			SEA     = null;     // SE 그룹 A 설정 : SEA1-1 이면 SEA[0] = 1
+		public int[]			SEB     = null;     // SE 그룹 B 설정
+		public int[]			SEC     = null;     // SE 그룹 C 설정
+		public int[]			SED     = null;     // SE 그룹 D 설정
+		public int[]			SEE     = null;     // SE 그룹 E 설정
+		public int[]			SEF     = null;     // SE 그룹 F 설정
+		public int				SP;                 // SP : 간이 측정
+		public int				ME;                 // ME 이면 1, DR 이면 0
+		public int				DM;                 // DM : 데이터 메모리
+		public int				CF;                 // CF : 메모리 카드 (CF)
+		public int				SD;                 // SD : 메모리 카드 (SD)
+		public int				MN;                 // MN : 모니터
+		public int				PS;                 // PS : 프린터
 		public int				FCH;
 		public int				LCH;
 		public MonitorCh[]		MonitChs;           // Monitoring 의 정보 : flag, channel 번호
-		public int				FM;                 // Frame의 크기
+		public int				FM;                 // FM ~ TO : BX, SS, LD 를 적용할 메인 CH 범위
 		public int				TO;
 
 		public ListEx<ChMain>	MainChs;
@@ -212,8 +212,8 @@ namespace MileNia
             using (var reader = new BinaryReader(stream, Encoding.Unicode))
             {
                 var verFile	= new Version(reader.ReadString());
-                var verChild= new Version(reader.ReadString());
-                IFParam.ReadStream(stream, verChild);
+                var verLibrary = new Version(reader.ReadString());
+                IFParam.ReadStream(stream, verLibrary);
 
                 MeasData = reader.ReadDouble();
 
@@ -243,7 +243,7 @@ namespace MileNia
                     MonitChs[i].Use = reader.ReadInt32();
                 }
 
-                MainChs.ReadStream(stream, verChild);
+                MainChs.ReadStream(stream, verLibrary);
 
                 PathDM = reader.ReadString();
                 PathMC = reader.ReadString();
