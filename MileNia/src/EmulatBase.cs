@@ -244,14 +244,14 @@ namespace MileNia {
                         return ResponseRD(s);
 
                     default:
-                        throw new ErrCodeException(MileNia.ErrCode.UnknownCommand);
+                        throw new ErrCodeException(ErrCode.UnknownCommand);
                 }
             }
             catch (ErrCodeException e) {
                 return ResponseErr(e.errCode);
             }
             catch (Exception) {
-                return ResponseErr(MileNia.ErrCode.RunError);
+                return ResponseErr(ErrCode.RunError);
             }
         }
 
@@ -314,7 +314,7 @@ namespace MileNia {
                     break;
 
                 default:
-                    throw new ErrCodeException(MileNia.ErrCode.ParamOver);
+                    throw new ErrCodeException(ErrCode.ParamOver);
             }
 
             return CommentEnd;
@@ -431,7 +431,7 @@ namespace MileNia {
             // The values 0–5 map onto three box types in pairs: 0 and 3, 1 and 4, 2 and 5 each
             // give the same type.
             int num = int.Parse(command.Substring(2));
-            ZalviVo.StaticMeter.SwitchBox type;
+            SwitchBox type;
             switch (num) {
                 case 0:
                 case 3:
@@ -449,7 +449,7 @@ namespace MileNia {
                     break;
 
                 default:
-                    throw new ErrCodeException(MileNia.ErrCode.ParamOver);
+                    throw new ErrCodeException(ErrCode.ParamOver);
             }
 
             // The box type applies to every main channel from FM to TO inclusive, so FM and TO
@@ -468,12 +468,12 @@ namespace MileNia {
             int num = int.Parse(command.Substring(2));
             // The sensor is looked up by its attribute number. When nothing matches,
             // FirstOrDefault returns the enum's default value.
-            var types = (ZalviVo.StaticMeter.StaticSensor[])System.Enum.GetValues(typeof(ZalviVo.StaticMeter.StaticSensor));
-            StaticSensor type = types.FirstOrDefault(t => ((int)CommonAttribute.GetParamInt(t)) == num);
+            var types = (StaticSensor[])Enum.GetValues(typeof(StaticSensor));
+            StaticSensor type = types.FirstOrDefault(t => CommonAttribute.GetParamInt(t) == num);
             // A result of NONE is accepted only for 0 or 1. Any other number without a matching
             // sensor is ParamOver.
             if ((type == StaticSensor.NONE) && ((num != 0) && (num != 1))) {
-                throw new ErrCodeException(MileNia.ErrCode.ParamOver);
+                throw new ErrCodeException(ErrCode.ParamOver);
             }
 
             // As with BX, the sensor type is applied across the FM to TO range.
@@ -500,7 +500,7 @@ namespace MileNia {
                     break;
 
                 default:
-                    throw new ErrCodeException(MileNia.ErrCode.ParamOver);
+                    throw new ErrCodeException(ErrCode.ParamOver);
             }
             for (int mainCh = m_param.FM; mainCh <= m_param.TO; mainCh++) {
                 m_param.MainChs[mainCh].MajorType = majorMode;
@@ -542,7 +542,7 @@ namespace MileNia {
             // MS must carry exactly one value per monitor, for example "MS1,0,1" when there are
             // three monitors. A shorter or longer list is ParamOver and nothing is changed.
             if (split.Length != m_param.MonitChs.Length) {
-                throw new ErrCodeException(MileNia.ErrCode.ParamOver);
+                throw new ErrCodeException(ErrCode.ParamOver);
             }
             for (int monNum = 0; monNum < split.Length; monNum++) {
                 m_param.MonitChs[monNum].Use = int.Parse(split[monNum]);
@@ -559,7 +559,7 @@ namespace MileNia {
             // The channel field must be exactly 3 characters and the ID field exactly 7, for
             // example "SI005,0000123".
             if ((split[0].Length != 3) || (split[1].Length != 7)) {
-                throw new ErrCodeException(MileNia.ErrCode.ParamOver);
+                throw new ErrCodeException(ErrCode.ParamOver);
             }
 
             int mainCh = int.Parse(split[0]);
@@ -582,19 +582,13 @@ namespace MileNia {
                 filepath = m_param.PathDM;
             }
             else {
-                throw new ErrCodeException(MileNia.ErrCode.ParamOver);
+                throw new ErrCodeException(ErrCode.ParamOver);
             }
             // The filename comes from the command text, so it is checked against the chosen folder
             // before any file is touched. A name that resolves outside the folder is answered with
             // ParamOver.
             filepath = FilePathInFolder(filepath, split[1]);
-
-            try {
-                File.Delete(filepath);
-            }
-            catch (Exception) {
-                throw;
-            }
+            File.Delete(filepath);
 
             return CommentEnd;
         }
@@ -619,7 +613,7 @@ namespace MileNia {
                     return ResponseLS24();
 
                 default:
-                    throw new ErrCodeException(MileNia.ErrCode.ParamOver);
+                    throw new ErrCodeException(ErrCode.ParamOver);
             }
         }
 
@@ -756,7 +750,7 @@ namespace MileNia {
                     return ResponseCK23();
 
                 default:
-                    throw new ErrCodeException(MileNia.ErrCode.ParamOver);
+                    throw new ErrCodeException(ErrCode.ParamOver);
             }
         }
 
@@ -1068,7 +1062,7 @@ namespace MileNia {
             // Only the upper bound is checked here. A negative monitor number fails on the array
             // access and becomes RunError.
             if (monitorNum >= m_param.MonitChs.Length) {
-                throw new ErrCodeException(MileNia.ErrCode.ParamOver);
+                throw new ErrCodeException(ErrCode.ParamOver);
             }
 
             string s = string.Empty;
@@ -1221,24 +1215,19 @@ namespace MileNia {
             int dir = int.Parse(split[0]);
             string filename = split[1];
 
-            try {
-                // Directory 0 reads from PathDM and any other number reads from PathMC. DE rejects
-                // anything other than "0" or "1" and maps them the other way round: 0 is PathMC
-                // and 1 is PathDM.
-                string filepath = FilePathInFolder(dir == 0 ? m_param.PathDM : m_param.PathMC, filename);
-                // The FileStream is held open for reading while the StreamReader opens the same
-                // path a second time. FileShare.Read on the first handle is what lets the second
-                // open succeed.
-                using (FileStream st = new FileStream(filepath, FileMode.Open, FileAccess.Read, FileShare.Read)) {
-                    using (StreamReader sr = new StreamReader(filepath, System.Text.Encoding.ASCII)) {
-                        // The file text is returned as it is, with no CommentEnd appended. Any I/O
-                        // failure becomes RunError through CreateResponse.
-                        return sr.ReadToEnd();
-                    }
+            // Directory 0 reads from PathDM and any other number reads from PathMC. DE rejects
+            // anything other than "0" or "1" and maps them the other way round: 0 is PathMC
+            // and 1 is PathDM.
+            string filepath = FilePathInFolder(dir == 0 ? m_param.PathDM : m_param.PathMC, filename);
+            // The FileStream is held open for reading while the StreamReader opens the same
+            // path a second time. FileShare.Read on the first handle is what lets the second
+            // open succeed.
+            using (FileStream st = new FileStream(filepath, FileMode.Open, FileAccess.Read, FileShare.Read)) {
+                using (StreamReader sr = new StreamReader(filepath, System.Text.Encoding.ASCII)) {
+                    // The file text is returned as it is, with no CommentEnd appended. Any I/O
+                    // failure becomes RunError through CreateResponse.
+                    return sr.ReadToEnd();
                 }
-            }
-            catch (Exception) {
-                throw;
             }
         }
 
@@ -1258,7 +1247,7 @@ namespace MileNia {
             // "..\x.csv"), is rejected with ParamOver. The prefix test ignores case because
             // Windows paths are case-insensitive.
             if (filepath.Length <= root.Length || !filepath.StartsWith(root, StringComparison.OrdinalIgnoreCase)) {
-                throw new ErrCodeException(MileNia.ErrCode.ParamOver);
+                throw new ErrCodeException(ErrCode.ParamOver);
             }
             return filepath;
         }

@@ -189,9 +189,7 @@ namespace MileNia {
 				return;
 			}
 
-			string str1 = dataGridView.Columns[e.ColumnIndex].Name;
-			object dat1 = e.Value;
-			string str = CreateString(str1, dat1);
+			string str = CreateString(dataGridView.Columns[e.ColumnIndex].Name, e.Value);
 
 			// Only when the formatted text differs from the raw value does this take over drawing,
 			// painting everything but the foreground and then the formatted string.
