@@ -161,54 +161,54 @@ namespace MileNia
         {
             string res = string.Empty;
 
-            string val;
+            string sep;
             // SEC[7] picks the output format: 0 and 1 separate records with CRLF, 2 (CSV)
             // separates them with commas. The same rule is repeated in every response below.
             if (m_param.SEC[7] < 2)
-                val = "\r\n";
+                sep = "\r\n";
             else
-                val = ",";
+                sep = ",";
 
             // With SEB[1] set to 1 a timestamp is written first, followed by the same separator as
             // the data records.
             if (m_param.SEB[1] == 1) {
-                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + val;
+                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + sep;
             }
 
-            string athCh;
-            bool isDC = false;
-            // The counter advances only when isDC is false after the row, so a DC channel in 530
+            string lineHeader;
+            bool isSub = false;
+            // The counter advances only when isSub is false after the row, so a SCINTI_TLT channel in 530
             // format is emitted twice, once as ":0" and once as ":1", before moving on. In 303 and
-            // CSV format isDC never flips, so each channel gives one row.
+            // CSV format isSub never flips, so each channel gives one row.
             for (int ch = m_param.FCH; ch <= m_param.LCH; ) {
-                athCh = string.Empty;
+                lineHeader = string.Empty;
                 // Only formats 0 and 1 carry a channel label; in CSV the record is the value
                 // alone. SEC[0] adds a one-letter header before the three-digit channel number.
                 if (m_param.SEC[7] <= 1) {
                     if (m_param.SEC[0] != 0) {
-                        athCh += "Z";
+                        lineHeader += "Z";
                     }
 
-                    athCh += string.Format("{0:D3}", ch);
-                    // Format 1 adds a two-character suffix after the number: ":0" or ":1" for DC
-                    // channels, two spaces for all others, so labels keep the same width.
+                    lineHeader += string.Format("{0:D3}", ch);
+                    // Format 1 adds a two-character suffix after the number: ":0" or ":1" for
+                    // SCINTI_TLT channels, two spaces for all others, so labels keep the same width.
                     if (m_param.SEC[7] == 1) {
                         if (m_param.MainChs[ch].SensorTypeS ==  StaticSensor.SCINTI_TLTS || m_param.MainChs[ch].SensorTypeS ==  StaticSensor.SCINTI_TLTM || m_param.MainChs[ch].SensorTypeS ==  StaticSensor.SCINTI_TLTL) {
-                            athCh += isDC ? ":1" : ":0";
-                            isDC = !isDC;
+                            lineHeader += isSub ? ":1" : ":0";
+                            isSub = !isSub;
                         }
                         else {
-                            athCh += "  ";
+                            lineHeader += "  ";
                         }
                     }
                 }
 
-                res += athCh + "+0000160" + val;
+                res += lineHeader + "+0000160" + sep;
 
-                // After a DC channel's ":0" row isDC is true and ch stays put; after its ":1" row
-                // isDC is false again and ch moves on. Example: FCH=1, LCH=2 with channel 1 SCINTI_TLTS
+                // After a SCINTI_TLT channel's ":0" row isSub is true and ch stays put; after its ":1" row
+                // isSub is false again and ch moves on. Example: FCH=1, LCH=2 with channel 1 SCINTI_TLTS
                 // gives rows 001:0, 001:1, 002.
-                if (!isDC) ch++;
+                if (!isSub) ch++;
             }
 
             res += CommentEnd;
@@ -224,40 +224,40 @@ namespace MileNia
         {
             string res = string.Empty;
 
-            string val;
+            string sep;
             if (m_param.SEC[7] < 2)
-                val = "\r\n";
+                sep = "\r\n";
             else
-                val = ",";
+                sep = ",";
 
             if (m_param.SEB[1] == 1) {
-                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + val;
+                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + sep;
             }
 
-            string athCh;
-            bool isDC = false;
+            string lineHeader;
+            bool isSub = false;
             for (int ch = m_param.FCH; ch <= m_param.LCH; ) {
-                athCh = string.Empty;
+                lineHeader = string.Empty;
                 if (m_param.SEC[7] <= 1) {
                     if (m_param.SEC[0] != 0) {
-                        athCh += "S";
+                        lineHeader += "S";
                     }
 
-                    athCh += string.Format("{0:D3}", ch);
+                    lineHeader += string.Format("{0:D3}", ch);
                     if (m_param.SEC[7] == 1) {
                         if (m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTS || m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTM || m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTL) {
-                            athCh += isDC ? ":1" : ":0";
-                            isDC = !isDC;
+                            lineHeader += isSub ? ":1" : ":0";
+                            isSub = !isSub;
                         }
                         else {
-                            athCh += "  ";
+                            lineHeader += "  ";
                         }
                     }
                 }
 
-                res += athCh + "+0000000" + val;
+                res += lineHeader + "+0000000" + sep;
 
-                if (!isDC) ch++;
+                if (!isSub) ch++;
             }
 
             res += CommentEnd;
@@ -273,26 +273,26 @@ namespace MileNia
         {
             string res = string.Empty;
 
-            string val;
+            string sep;
             if (m_param.SEC[7] < 2)
-                val = "\r\n";
+                sep = "\r\n";
             else
-                val = ",";
+                sep = ",";
 
             if (m_param.SEB[1] == 1) {
-                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + val;
+                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + sep;
             }
 
-            string athExCh;
+            string lineHeader;
             // Rows here are per group of ten channels: FCH=5, LCH=23 gives groups 0, 1 and 2,
             // printed in formats 0 and 1 as "00X", "01X", "02X".
             for (int exCh = m_param.FCH / 10; exCh <= m_param.LCH / 10; exCh++) {
-                athExCh = string.Empty;
+                lineHeader = string.Empty;
                 if (m_param.SEC[7] <= 1) {
-                    athExCh += string.Format("{0:D2}X", exCh);
+                    lineHeader += string.Format("{0:D2}X", exCh);
                 }
 
-                res += athExCh + "      OK" + val;
+                res += lineHeader + "      OK" + sep;
             }
 
             res += CommentEnd;
@@ -308,19 +308,19 @@ namespace MileNia
         {
             string res = string.Empty;
 
-            string val;
+            string sep;
             if (m_param.SEC[7] < 2)
-                val = "\r\n";
+                sep = "\r\n";
             else
-                val = ",";
+                sep = ",";
 
             if (m_param.SEB[1] == 1) {
-                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + val;
+                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + sep;
             }
 
-            string athMathCh;
+            string lineHeader;
             for (int ch = m_param.FCH; ch <= m_param.LCH; ch++) {
-                // Only the listed voltage, K and DC types produce a row; other channels in the
+                // Only the listed sensor types produce a row; other channels in the
                 // range are skipped.
                 if (m_param.MainChs[ch].SensorTypeS == StaticSensor.NAIS || m_param.MainChs[ch].SensorTypeS == StaticSensor.NAIB || 
                     m_param.MainChs[ch].SensorTypeS == StaticSensor.NW || m_param.MainChs[ch].SensorTypeS == StaticSensor.NK || 
@@ -328,30 +328,30 @@ namespace MileNia
                     m_param.MainChs[ch].SensorTypeS == StaticSensor.NH || m_param.MainChs[ch].SensorTypeS == StaticSensor.NT || 
                     m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTS || m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTM || m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTL) {
 
-                    athMathCh = string.Empty;
+                    lineHeader = string.Empty;
                     if (m_param.SEC[7] <= 1) {
                         if (m_param.SEC[0] != 0) {
-                            athMathCh += "B";
+                            lineHeader += "B";
                         }
 
-                        athMathCh += string.Format("{0:D3}", ch);
-                        // Unlike CK0, a DC channel gives just one row here, always labelled ":1".
-                        // In format 0 the continue drops the DC row completely; in CSV this branch
-                        // is not reached, so DC rows are still emitted.
+                        lineHeader += string.Format("{0:D3}", ch);
+                        // Unlike CK0, a SCINTI_TLT channel gives just one row here, always labelled ":1".
+                        // In format 0 the continue drops its row completely; in CSV this branch
+                        // is not reached, so its rows are still emitted.
                         if (m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTS || m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTM || m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTL) {
                             if (m_param.SEC[7] == 1) {
-                                athMathCh += ":1";
+                                lineHeader += ":1";
                             }
                             else {
                                 continue;
                             }
                         }
                         else {
-                            athMathCh += "  ";
+                            lineHeader += "  ";
                         }
                     }
 
-                    res += athMathCh + "     OK " + val;
+                    res += lineHeader + "     OK " + sep;
                 }
             }
             res += CommentEnd;
@@ -367,17 +367,17 @@ namespace MileNia
         {
             string res = string.Empty;
 
-            string val;
+            string sep;
             if (m_param.SEC[7] < 2)
-                val = "\r\n";
+                sep = "\r\n";
             else
-                val = ",";
+                sep = ",";
 
             if (m_param.SEB[1] == 1) {
-                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + val;
+                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + sep;
             }
 
-            string athPulCh;
+            string line;
             for (int ch = m_param.FCH; ch <= m_param.LCH; ch++) {
                 // Only logic and pulse-type channels are listed. Formats 0 and 1 start with the
                 // channel number, while CSV gives only the fixed field text.
@@ -385,16 +385,16 @@ namespace MileNia
                     m_param.MainChs[ch].SensorTypeS == StaticSensor.PCS || m_param.MainChs[ch].SensorTypeS == StaticSensor.S0F) {
 
                     if (m_param.SEC[7] == 0) {
-                        athPulCh = string.Format("{0:D3} +0000100 U00 +0003000", ch);
+                        line = string.Format("{0:D3} +0000100 U00 +0003000", ch);
                     }
                     else if (m_param.SEC[7] == 1) {
-                        athPulCh = string.Format("{0:D3}   CAP +0000100 UNIT 00 RO +0003000", ch);
+                        line = string.Format("{0:D3}   CAP +0000100 UNIT 00 RO +0003000", ch);
                     }
                     else {
-                        athPulCh = "CAP +0000100 UNIT 00 RO +0003000";
+                        line = "CAP +0000100 UNIT 00 RO +0003000";
                     }
 
-                    res += athPulCh + val;
+                    res += line + sep;
                 }
             }
             res += CommentEnd;
@@ -410,40 +410,40 @@ namespace MileNia
         {
             string res = string.Empty;
 
-            string val;
+            string sep;
             if (m_param.SEC[7] < 2)
-                val = "\r\n";
+                sep = "\r\n";
             else
-                val = ",";
+                sep = ",";
 
             if (m_param.SEB[1] == 1) {
-                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + val;
+                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + sep;
             }
             
-            string athAbsCh;
+            string line;
             for (int ch = m_param.FCH; ch <= m_param.LCH; ch++) {
                 if (m_param.MainChs[ch].SensorTypeS == StaticSensor.RENRENIA) {
 
                     if (m_param.SEC[7] == 0) {
-                        athAbsCh = string.Format("{0:D3} ", ch);
+                        line = string.Format("{0:D3} ", ch);
                     }
                     else if (m_param.SEC[7] == 1) {
-                        athAbsCh = string.Format(" {0:D3}   ", ch);
+                        line = string.Format(" {0:D3}   ", ch);
                     }
                     else {
-                        athAbsCh = string.Empty;
+                        line = string.Empty;
                     }
 
                     // A valid RenreniaNetID is printed as seven zero-padded digits; otherwise seven
                     // asterisks fill the same width.
                     if (Function.IsValid(m_param.MainChs[ch].RenreniaNetID)) {
-                        athAbsCh += m_param.MainChs[ch].RenreniaNetID.ToString("D7");
+                        line += m_param.MainChs[ch].RenreniaNetID.ToString("D7");
                     }
                     else {
-                        athAbsCh += "*******";
+                        line += "*******";
                     }
 
-                    res += athAbsCh + val;
+                    res += line + sep;
                 }
             }
             res += CommentEnd;
@@ -459,31 +459,31 @@ namespace MileNia
         {
             string res = string.Empty;
 
-            string val;
+            string sep;
             if (m_param.SEC[7] < 2)
-                val = "\r\n";
+                sep = "\r\n";
             else
-                val = ",";
+                sep = ",";
 
             if (m_param.SEB[1] == 1) {
-                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + val;
+                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + sep;
             }
 
-            string athAbsCh;
+            string line;
             for (int ch = m_param.FCH; ch <= m_param.LCH; ch++) {
                 if (m_param.MainChs[ch].SensorTypeS == StaticSensor.RENRENIA) {
 
                     if (m_param.SEC[7] == 0) {
-                        athAbsCh = string.Format("{0:D3} +0000100 U00 +0003000", ch);
+                        line = string.Format("{0:D3} +0000100 U00 +0003000", ch);
                     }
                     else if (m_param.SEC[7] == 1) {
-                        athAbsCh = string.Format(" {0:D3}   CAP +0000100 UNIT 00 RO +0003000", ch);
+                        line = string.Format(" {0:D3}   CAP +0000100 UNIT 00 RO +0003000", ch);
                     }
                     else {
-                        athAbsCh = "CAP +0000100 UNIT 00 RO +0003000";
+                        line = "CAP +0000100 UNIT 00 RO +0003000";
                     }
 
-                    res += athAbsCh + val;
+                    res += line + sep;
                 }
             }
             res += CommentEnd;
@@ -499,40 +499,40 @@ namespace MileNia
         {
             string res = string.Empty;
 
-            string val;
+            string sep;
             if (m_param.SEC[7] < 2)
-                val = "\r\n";
+                sep = "\r\n";
             else
-                val = ",";
+                sep = ",";
 
             if (m_param.SEB[1] == 1) {
-                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + val;
+                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + sep;
             }
 
-            string athAbsCh;
+            string line;
             for (int ch = m_param.FCH; ch <= m_param.LCH; ch++) {
                 if (m_param.MainChs[ch].SensorTypeS == StaticSensor.RENRENIA) {
 
                     if (m_param.SEC[7] == 0) {
-                        athAbsCh = string.Format("{0:D3} ", ch);
+                        line = string.Format("{0:D3} ", ch);
                     }
                     else if (m_param.SEC[7] == 1) {
-                        athAbsCh = string.Format("K{0:D3}   ", ch);
+                        line = string.Format("K{0:D3}   ", ch);
                     }
                     else {
-                        athAbsCh = string.Empty;
+                        line = string.Empty;
                     }
 
                     // This prints a fixed value when the channel has a valid RenreniaNetID and eight
                     // asterisks when it does not, which matches the width of the signed value.
                     if (Function.IsValid(m_param.MainChs[ch].RenreniaNetID)) {
-                        athAbsCh += "+0010000";
+                        line += "+0010000";
                     }
                     else {
-                        athAbsCh += "********";
+                        line += "********";
                     }
 
-                    res += athAbsCh + val;
+                    res += line + sep;
                 }
             }
             res += CommentEnd;
@@ -563,9 +563,9 @@ namespace MileNia
 
             if (m_param.SEC[7] <= 1) {
                 int ch = m_param.MonitChs[num].Ch;
-                // For monitoring, the DC sub-row comes from the monitor entry's Sub flag rather
+                // For monitoring, the sub-row comes from the monitor entry's Sub flag rather
                 // than from toggling, so exactly one row is returned.
-                bool isDc = m_param.MonitChs[num].Sub;
+                bool isSub = m_param.MonitChs[num].Sub;
                 if (m_param.SEC[0] != 0) {
                     // In the header letter, "D" is used when ME is 0 or the channel is Count.
                     // Otherwise SED[0] picks "M" (0) or "m" (any other value). ResponseST uses the
@@ -584,7 +584,7 @@ namespace MileNia
                 res += string.Format("{0:D3}", ch);
                 if (m_param.SEC[7] == 1) {
                     if (m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTS || m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTM || m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTL) {
-                        res += isDc ? ":1" : ":0";
+                        res += isSub ? ":1" : ":0";
                     }
                     else {
                         res += "  ";
@@ -608,51 +608,51 @@ namespace MileNia
         {
             string res = string.Empty;
 
-            string val;
+            string sep;
             if (m_param.SEC[7] < 2)
-                val = "\r\n";
+                sep = "\r\n";
             else
-                val = ",";
+                sep = ",";
 
             if (m_param.SEB[1] == 1) {
-                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + val;
+                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + sep;
             }
-            string athCh;
-            bool isDC = false;
+            string lineHeader;
+            bool isSub = false;
             // The measured string is built once and used for every row, so all channels in one
             // response carry the same value.
             string meas = MeasString();
 
             for (int ch = m_param.FCH; ch <= m_param.LCH; ) {
-                athCh = string.Empty;
+                lineHeader = string.Empty;
                 if (m_param.SEC[7] <= 1) {
                     if (m_param.SEC[0] != 0) {
                         if (m_param.ME == 0 || m_param.MainChs[ch].MajorType == MajorMode.Count) {
-                            athCh += "D";
+                            lineHeader += "D";
                         }
                         else if (m_param.SED[0] == 0) {
-                            athCh += "M";
+                            lineHeader += "M";
                         }
                         else {
-                            athCh += "m";
+                            lineHeader += "m";
                         }
                     }
 
-                    athCh += string.Format("{0:D3}", ch);
+                    lineHeader += string.Format("{0:D3}", ch);
                     if (m_param.SEC[7] == 1) {
                         if (m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTS || m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTM || m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTL) {
-                            athCh += isDC ? ":1" : ":0";
-                            isDC = !isDC;
+                            lineHeader += isSub ? ":1" : ":0";
+                            isSub = !isSub;
                         }
                         else {
-                            athCh += "  ";
+                            lineHeader += "  ";
                         }
                     }
                 }
 
-                res += athCh + meas + val;
+                res += lineHeader + meas + sep;
 
-                if (!isDC) ch++;
+                if (!isSub) ch++;
             }
 
             res += CommentEnd;
@@ -669,42 +669,42 @@ namespace MileNia
         {
             string res = string.Empty;
 
-            string val;
+            string sep;
             if (m_param.SEC[7] < 2)
-                val = "\r\n";
+                sep = "\r\n";
             else
-                val = ",";
+                sep = ",";
 
             if (m_param.SEB[1] == 1) {
-                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + val;
+                res += System.DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss") + sep;
             }
             
-            string athCh;
-            bool isDC = false;
+            string lineHeader;
+            bool isSub = false;
             string meas = MeasString();
 
             for (int ch = m_param.FCH; ch <= m_param.LCH; ) {
-                athCh = string.Empty;
+                lineHeader = string.Empty;
                 if (m_param.SEC[7] <= 1) {
                     if (m_param.SEC[0] != 0) {
-                        athCh += "I";
+                        lineHeader += "I";
                     }
 
-                    athCh += string.Format("{0:D3}", ch);
+                    lineHeader += string.Format("{0:D3}", ch);
                     if (m_param.SEC[7] == 1) {
                         if (m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTS || m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTM || m_param.MainChs[ch].SensorTypeS == StaticSensor.SCINTI_TLTL) {
-                            athCh += isDC ? ":1" : ":0";
-                            isDC = !isDC;
+                            lineHeader += isSub ? ":1" : ":0";
+                            isSub = !isSub;
                         }
                         else {
-                            athCh += "  ";
+                            lineHeader += "  ";
                         }
                     }
                 }
 
-                res += athCh + meas + val;
+                res += lineHeader + meas + sep;
 
-                if (!isDC) ch++;
+                if (!isSub) ch++;
             }
 
             res += CommentEnd;
