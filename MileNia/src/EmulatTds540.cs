@@ -115,7 +115,7 @@ namespace MileNia
                 // Each monitor line shows the channel as three digits, then ":1" for a sub channel
                 // or two spaces so the columns stay aligned, then a three-character ON or OFF
                 // field.
-                buff += string.Format($"MH{i} {m_param.MonitChs[i].Ch:D3}{(m_param.MonitChs[i].Sub ? ":1" : "  ")} {(m_param.MonitChs[i].Use == 1 ? "ON " : "OFF")}\r\n");
+                buff += $"MH{i} {m_param.MonitChs[i].Ch:D3}{(m_param.MonitChs[i].Sub ? ":1" : "  ")} {(m_param.MonitChs[i].Use == 1 ? "ON " : "OFF")}\r\n";
             }
 
             buff += CommentEnd;
@@ -188,14 +188,12 @@ $"{CommentEnd}";
                 responseLine += $"{DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss")}{sep}";
             }
 
-            int chNum;
             bool isSub = false;
             // The index advances only when isSub is false, so a vector channel (SCINTI_TLTS, SCINTI_TLTM, SCINTI_TLTL)
             // is emitted twice: first as ":0", then as ":1" on the same channel number. With
             // FCH=3, LCH=4 and channel 3 a vector type, the output is 003:0, 003:1, 004.
             for (int i = m_param.FCH; i <= m_param.LCH;)
             {
-                chNum = i;
                 string lineHeader = string.Empty;
                 if (m_param.SEC[7] == 1)
                 {
@@ -203,7 +201,7 @@ $"{CommentEnd}";
                     {
                         lineHeader += "Z";
                     }
-                    lineHeader += string.Format("{0:D3}", chNum);
+                    lineHeader += string.Format("{0:D3}", i);
                     // MainChs is indexed by channel number, so it must cover every index from FCH
                     // to LCH.
                     bool isVector = (m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTS || m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTM || m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTL);
@@ -249,11 +247,9 @@ $"{CommentEnd}";
                 responseLine += $"{DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss")}{sep}";
             }
 
-            int chNum;
             bool isSub = false;
             for (int i = m_param.FCH; i <= m_param.LCH;)
             {
-                chNum = i;
                 string lineHeader = string.Empty;
                 if (m_param.SEC[7] == 1)
                 {
@@ -261,7 +257,7 @@ $"{CommentEnd}";
                     {
                         lineHeader += "S";
                     }
-                    lineHeader += string.Format("{0:D3}", chNum);
+                    lineHeader += string.Format("{0:D3}", i);
                     bool isVector = (m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTS || m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTM || m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTL);
                     if (isVector)
                     {
@@ -506,16 +502,16 @@ $"{CommentEnd}";
         {
             SwitchCheck();
 
-            int chNum = 0;
+            int monitorNum = 0;
             // A command made of only the two letters queries monitor 0. A non-numeric tail makes
             // int.Parse throw a FormatException, which is not turned into an error code here.
             if (command.Length > 2)
             {
-                chNum = int.Parse(command.Substring(2));
+                monitorNum = int.Parse(command.Substring(2));
             }
             // Only the upper bound is checked; a negative number parsed from the command would
             // index out of range.
-            if (chNum >= m_param.MonitChs.Length)
+            if (monitorNum >= m_param.MonitChs.Length)
             {
                 return ResponseErr(ErrCode.ParamOver);
             }
@@ -523,8 +519,8 @@ $"{CommentEnd}";
             string responseLine = string.Empty;
             if (m_param.SEC[7] == 1)
             {
-                int ch = m_param.MonitChs[chNum].Ch;
-                bool isSub = m_param.MonitChs[chNum].Sub;
+                int ch = m_param.MonitChs[monitorNum].Ch;
+                bool isSub = m_param.MonitChs[monitorNum].Sub;
 
                 if (m_param.SEC[0] != 0)
                 {
@@ -578,7 +574,6 @@ $"{CommentEnd}";
                 responseLine += $"{DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss")}{sep}";
             }
 
-            int chNum;
             bool isSub = false;
             // The measurement string is built once, so every channel in one ST response carries
             // the same value.
@@ -588,7 +583,6 @@ $"{CommentEnd}";
             // the value differ.
             for (int i = m_param.FCH; i <= m_param.LCH;)
             {
-                chNum = i;
                 string lineHeader = string.Empty;
 
                 if (m_param.SEC[7] == 1)
@@ -609,7 +603,7 @@ $"{CommentEnd}";
                         }
                     }
 
-                    lineHeader += $"{chNum:D3}";
+                    lineHeader += $"{i:D3}";
                     bool isVector = (m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTS || m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTM || m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTL);
                     if (isVector)
                     {
@@ -644,7 +638,6 @@ $"{CommentEnd}";
                 responseLine += $"{DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss")}{sep}";
             }
 
-            int chNum;
             bool isSub = false;
             string suffix = MeasString();
 
@@ -652,7 +645,6 @@ $"{CommentEnd}";
             // choice.
             for (int i = m_param.FCH; i <= m_param.LCH;)
             {
-                chNum = i;
                 string lineHeader = string.Empty;
 
                 if (m_param.SEC[7] == 1)
@@ -662,7 +654,7 @@ $"{CommentEnd}";
                         lineHeader += "I";
                     }
 
-                    lineHeader += $"{chNum:D3}";
+                    lineHeader += $"{i:D3}";
                     bool isVector = (m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTS || m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTM || m_param.MainChs[i].SensorTypeS == StaticSensor.SCINTI_TLTL);
                     if (isVector)
                     {
