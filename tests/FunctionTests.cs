@@ -10,8 +10,8 @@ namespace Tests
         [Fact]
         public void FirmwareVersionTextOfBothModelsIsRead()
         {
-            Assert.Equal(new Version(1, 3, 4), Function.ComvertFWVersion("Main        Ver1.3E     2007/11/07"));
-            Assert.Equal(new Version(1, 2, 0), Function.ComvertFWVersion("MAIN Ver1.2A 2016.10.27"));
+            Assert.Equal(new Version(1, 3, 4), Function.ConvertFWVersion("Main        Ver1.3E     2007/11/07"));
+            Assert.Equal(new Version(1, 2, 0), Function.ConvertFWVersion("MAIN Ver1.2A 2016.10.27"));
         }
 
         [Fact]

@@ -85,7 +85,7 @@ namespace ZalviVo
         /// 将 VS 回应的版本文字转换为版本, 例如 "Ver1.3E" 为 1.3.4
         /// </summary>
         /// <param name="text">版本文字</param>
-        public static Version ComvertFWVersion(string text)
+        public static Version ConvertFWVersion(string text)
         {
             Match match = Regex.Match(text, @"Ver(\d+)\.(\d+)([A-Z])");
             if (!match.Success)

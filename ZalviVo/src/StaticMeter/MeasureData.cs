@@ -733,24 +733,24 @@ namespace ZalviVo.StaticMeter
                 //VS指令特别操作
                 this.Interface.Timeout = 10000;
                 string command = "VS";
-                string recieve = this.WriteReadEnd(in command);
+                string receive = this.WriteReadEnd(in command);
                 // The reply must contain this model's name, which rejects a different logger on
                 // the same link.
-                if (recieve.IndexOf(this.Name) < 0)
+                if (receive.IndexOf(this.Name) < 0)
                 {
                     throw new Exception(string.Format(ZalviVo.Properties.Resources.ErrUseMeter, this.Name));
                 }
                 // The match is case-sensitive. This model replies with "Main", while TDS-540
                 // replies with "MAIN".
-                int sp = recieve.IndexOf("Main");
+                int sp = receive.IndexOf("Main");
                 if (sp < 0)
                 {
-                    throw new Exception(string.Format(ZalviVo.Properties.Resources.ErrResFormat, "VS", recieve));
+                    throw new Exception(string.Format(ZalviVo.Properties.Resources.ErrResFormat, "VS", receive));
                 }
                 // If there is no CRLF after the marker, Substring throws. The catch below then
                 // closes the link.
-                int ep = recieve.IndexOf("\r\n", sp);
-                this.RomVersion = Function.ComvertFWVersion(recieve.Substring(sp, ep - sp));
+                int ep = receive.IndexOf("\r\n", sp);
+                this.RomVersion = Function.ConvertFWVersion(receive.Substring(sp, ep - sp));
             }
             catch (Exception)
             {
@@ -768,15 +768,15 @@ namespace ZalviVo.StaticMeter
         {
             // These fixed model settings are sent before the common channel setup in the base
             // class.
-            string command = "SEA1-1"; //Delimiter
+            string command = "SEA1-1"; //Initial
             this.WriteReadLine(in command);
-            command = "SEB2-1"; //Power Select
+            command = "SEB2-1"; //Time Print
             this.WriteReadLine(in command);
-            command = "SEC1-1"; //Trend Graphic Print Mode
+            command = "SEC1-1"; //I/F Header
             this.WriteReadLine(in command);
-            command = "SEC7-1"; //Key Word 1
+            command = "SEC7-1"; //Manual Data
             this.WriteReadLine(in command);
-            command = "SEC8-1"; //Key Word 2
+            command = "SEC8-1"; //I/F Format
             this.WriteReadLine(in command);
             base.DoWriteSetting();
         }
@@ -910,19 +910,19 @@ namespace ZalviVo.StaticMeter
                 //VS指令特别操作
                 this.Interface.Timeout = 10000;
                 String command = "VS";
-                string recieve = this.WriteReadEnd(in command);
-                if (recieve.IndexOf(this.Name) < 0)
+                string receive = this.WriteReadEnd(in command);
+                if (receive.IndexOf(this.Name) < 0)
                 {
                     throw new Exception(string.Format(ZalviVo.Properties.Resources.ErrUseMeter, this.Name));
                 }
                 // Unlike TDS-530, this model marks the version with uppercase "MAIN".
-                int sp = recieve.IndexOf("MAIN");
+                int sp = receive.IndexOf("MAIN");
                 if (sp < 0)
                 {
-                    throw new Exception(string.Format(ZalviVo.Properties.Resources.ErrResFormat, "VS", recieve));
+                    throw new Exception(string.Format(ZalviVo.Properties.Resources.ErrResFormat, "VS", receive));
                 }
-                int ep = recieve.IndexOf("\r\n", sp);
-                this.RomVersion = Function.ComvertFWVersion(recieve.Substring(sp, ep - sp));
+                int ep = receive.IndexOf("\r\n", sp);
+                this.RomVersion = Function.ConvertFWVersion(receive.Substring(sp, ep - sp));
             }
             catch (Exception)
             {
@@ -938,24 +938,24 @@ namespace ZalviVo.StaticMeter
         /// </summary>
         public override void DoWriteSetting()
         {
-            string command = "SEC1-1"; //Key Word 1
+            string command = "SEC1-1"; //I/F Header
             this.WriteReadLine(in command);
-            command = "SEC7-1"; //Key Word 2
+            command = "SEC7-1"; //I/F Out
             this.WriteReadLine(in command);
-            command = "SEC8-1"; //Output Order
+            command = "SEC8-1"; //I/F Format
             this.WriteReadLine(in command);
-            command = "SEC9-1"; //Print Allow
+            command = "SEC9-1"; //I/F Date Out
             this.WriteReadLine(in command);
-            // The printer interface is set only for RS232C and LAN. No command is sent for any
+            // The I/F data output is set only for RS232C and LAN. No command is sent for any
             // other interface type.
             if (this.IFType == InterfaceType.RS232C)
             {
-                command = "SEC10-1"; //Printer Interface
+                command = "SEC10-1"; //I/F Data Out
                 this.WriteReadLine(command);
             }
             else if (this.IFType == InterfaceType.LAN)
             {
-                command = "SEC10-2"; //Printer Interface
+                command = "SEC10-2"; //I/F Data Out
                 this.WriteReadLine(command);
             }
             base.DoWriteSetting();
